@@ -319,8 +319,8 @@ public class A12KeysScr : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// V_volume goes to 0 while recording or while Cat_head is playing; it is only set here and
-		// not applied to any AudioSource in the shown code.
+		// V_volume goes to 0 while recording or while Cat_head is playing; each A12KeysSounderScr
+		// of the pool applies it to its AudioSource.
 		if(GameObject.Find("UI Root").GetComponent<LAFM_MainScr>().isRecording_sv || GameObject.Find("Cat_head").audio.isPlaying){
 			V_volume=0.0f;
 		}else{

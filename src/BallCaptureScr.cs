@@ -29,7 +29,7 @@ public class BallCaptureScr : MonoBehaviour
                     gc.transform.localPosition = new Vector3(gc.transform.localPosition.x, gc.transform.localPosition.y - (float)180f * (Time.time - V_time), gc.transform.localPosition.z);
                     if (gc.transform.localPosition.y < -(float)250 )
                     {
-                        gc.GetComponent<UIWidget>().alpha = 0;
+                        gc.GetComponent<UIWidget>().alpha = 0.99f;
                         
                     }
                 }
