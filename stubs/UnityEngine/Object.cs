@@ -75,6 +75,14 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (Component c in components)
+                if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
+
         public T AddComponent<T>() where T : Component, new()
         {
             T c = new T();
