@@ -11,13 +11,14 @@ namespace UnityEngine
     {
         string objName;
         internal bool destroyed;
+        internal virtual bool gone { get { return destroyed; } }
 
         public virtual string name { get { return objName; } set { objName = value; } }
 
         // A destroyed object compares equal to null, as in Unity.
         public static bool operator ==(Object a, Object b)
         {
-            bool aNull = (object)a == null || a.destroyed, bNull = (object)b == null || b.destroyed;
+            bool aNull = (object)a == null || a.gone, bNull = (object)b == null || b.gone;
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
@@ -137,6 +138,7 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public AudioSource audio { get { return gameObject.audio; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+        internal override bool gone { get { return gameObject.destroyed; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
 
