@@ -52,8 +52,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            foreach (MonoBehaviour b in Behaviours())
-                if (Live(b) && !b.awoken) Wake(b);
+            WakeAll();
             foreach (MonoBehaviour b in Behaviours())
                 if (Live(b) && b.awoken && !b.started)
                 {
@@ -106,8 +105,7 @@ namespace UnityEngine
             loading = true;
             try { build(); }
             finally { loading = false; }
-            foreach (MonoBehaviour b in Behaviours())
-                if (Live(b) && !b.awoken) Wake(b);
+            WakeAll();
             return true;
         }
 
@@ -128,6 +126,13 @@ namespace UnityEngine
         }
 
         static bool Live(MonoBehaviour b) { return !b.gameObject.destroyed && b.gameObject.activeInHierarchy; }
+
+        // Awake of the scripts that have not had it: a loaded scene's, or an object's made active.
+        static void WakeAll()
+        {
+            foreach (MonoBehaviour b in Behaviours())
+                if (Live(b) && !b.awoken) Wake(b);
+        }
 
         internal static void Wake(MonoBehaviour b)
         {

@@ -145,12 +145,11 @@ namespace UnityEngine
     public class WWW
     {
         public readonly string text = string.Empty;
-        public readonly string error;
 
         public WWW(string url)
         {
             if (url.StartsWith("file://")) text = File.ReadAllText(new Uri(url).LocalPath);
-            else error = "no network here: " + url;
+            else Debug.LogError("WWW: no network here for " + url);
         }
     }
 
