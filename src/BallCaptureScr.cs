@@ -50,13 +50,14 @@ public class BallCaptureScr : MonoBehaviour
             }
         }
         V_time = Time.time;
-        // When the grandparent panel is mostly hidden, setting alpha to 0.99 sends every child
-        // into the fade-out branch, clearing the area.
+        // When the grandparent panel is mostly hidden, setting alpha to 0.99 sends every falling
+        // child into the fade-out branch, clearing the area; fading children go on fading.
         if(this.transform.parent.parent.GetComponent<UIWidget>().alpha < 0.5f)
         {
             foreach (Transform t in this.gameObject.transform)
             {
-                t.gameObject.GetComponent<UIWidget>().alpha = 0.99f;
+                if (t.gameObject.GetComponent<UIWidget>().alpha == 1)
+                    t.gameObject.GetComponent<UIWidget>().alpha = 0.99f;
             }
         }
     }

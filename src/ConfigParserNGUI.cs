@@ -146,13 +146,13 @@ public class ConfigParserNGUI : MonoBehaviour
 
         gameObject.GetComponent<Localization>().languages = localizations;
 
-        // With several languages the device language is picked, falling back to EN when no system
-        // language matches.
+        // With several languages the device language is picked when the build has it, falling back
+        // to EN, or to the first build language when EN is not in the build.
         if (build_languages.Count > 1)
         {
-            Localization.language = "EN";
+            Localization.language = build_languages.Contains("EN") ? "EN" : build_languages[0];
             for (int i = 0; i < languages.Length; i++)
-                if (Application.systemLanguage == sys_languages[i])
+                if (Application.systemLanguage == sys_languages[i] && build_languages.Contains(languages[i]))
                 {
                     Localization.language = languages[i];
                     break;

@@ -149,6 +149,8 @@ public class LAFM_MainScr : MonoBehaviour
 
 
                 position = 0;
+                // The previous take's microphone clip is no longer read, so it is released.
+                if (_clip != null) Destroy(_clip);
                 // Looping recording: once V_time_max seconds pass, the write position wraps to the
                 // clip start, so Update ends the take at that same limit.
                 _clip = Microphone.Start(deviceName, true, (int)V_time_max, 44100);
@@ -269,7 +271,8 @@ public class LAFM_MainScr : MonoBehaviour
                     }
                 }
             }
-            if (isVolAnalyze)
+            // The silence timeout below reads average_volume too, so it is measured for either.
+            if (isVolAnalyze || V_timeout != 0)
             {
                 position = Microphone.GetPosition(deviceName);
                 // Reads the newest sample_size samples. A negative start wraps to the end of the
@@ -309,7 +312,7 @@ public class LAFM_MainScr : MonoBehaviour
                     }
                 }
 
-                if (Obj_VolAnalyze != null)
+                if (isVolAnalyze && Obj_VolAnalyze != null)
                 {
                     if (Ev_side_VolAnalyze == E_lafm_side.Left_right)
                     {
@@ -440,7 +443,9 @@ public class LAFM_MainScr : MonoBehaviour
                     waveData[i] = waveData[i] * (((float)waveData.Length - i) / 5000);
                 }
             }
-            // The trimmed clip keeps the channel count and frequency of the recording.
+            // The trimmed clip keeps the channel count and frequency of the recording, and
+            // replaces the previous take, which is released.
+            if (clip != null) Destroy(clip);
             clip = AudioClip.Create("NewClip", waveData.Length, _clip.channels, _clip.frequency, false, false);
             clip.SetData(waveData, 0);
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -45,8 +46,10 @@ public class MusicTests : GameTest
     [Fact]
     public void PianoPoolGoesRoundAndStopsEveryPlayerOfTheNote()
     {
-        Run("wait 0.1");
         var piano = Get<A12KeysScr>("A12Keys");
+        piano.isLoops = true;
+        Run("wait 0.1");
+        Assert.All(Engine.Objects.Where(g => g.name.StartsWith("12Keys_sounder_element")), g => Assert.True(g.audio.loop));
         AudioClip c = piano.Keys_sounds[0], d = piano.Keys_sounds[2];
         for (int i = 0; i < 12; i++) piano.Play_sound(c);
         piano.Play_sound(d);

@@ -87,7 +87,8 @@ public class ScreenTests : GameTest
         string lang = Environment.GetEnvironmentVariable("LANG");
         try
         {
-            foreach (string system in new[] { "ru_RU.UTF-8", "en_US.UTF-8" })
+            // German is a language of the project's list, but this build has no file for it.
+            foreach (string system in new[] { "ru_RU.UTF-8", "en_US.UTF-8", "de_DE.UTF-8" })
             {
                 Environment.SetEnvironmentVariable("LANG", system);
                 Scene.Open();
@@ -95,7 +96,7 @@ public class ScreenTests : GameTest
                 TextAsset[] files = Get<Localization>("UI Root").languages;
                 Assert.Equal(new[] { "EN", "RU" }, Array.ConvertAll(files, f => f.name));
                 Assert.Contains("Русский", files[1].text);
-                Assert.Equal(system.Substring(0, 2).ToUpper(), Localization.language);
+                Assert.Equal(system.StartsWith("ru") ? "RU" : "EN", Localization.language);
             }
         }
         finally { Environment.SetEnvironmentVariable("LANG", lang); }

@@ -52,6 +52,11 @@ public class VoiceTests : GameTest
         Assert.Contains("Finished", log);
         Assert.DoesNotContain("Cat_head: plays", log);
         Assert.False(Get<LAFM_MainScr>("UI Root").isRecording_sv);
+        Scene.Open();
+        Get<LAFM_MainScr>("UI Root").V_timeout = 1;
+        Get<LAFM_MainScr>("UI Root").isVolAnalyze = false;
+        Run("mic " + Wav(0.5, 3), "press RecordButton", "wait 1.5");
+        Assert.True(Get<LAFM_MainScr>("UI Root").isRecording_sv);
     }
 
     [Fact]

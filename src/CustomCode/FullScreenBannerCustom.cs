@@ -31,8 +31,8 @@ namespace CustomCode
 			try{
 				// Outside Android the JNI call throws; the catch only logs it, so the game goes
 				// on.
-				AndroidJavaObject currentEvent = new AndroidJavaObject("com.am.events.Event"); 
-				currentEvent.CallStatic("newSceneEvent");
+				using(AndroidJavaClass currentEvent = new AndroidJavaClass("com.am.events.Event"))
+					currentEvent.CallStatic("newSceneEvent");
 			}catch(Exception e){
 				Debug.LogException(e);
 			}
@@ -43,8 +43,8 @@ namespace CustomCode
 			Debug.Log ("HandlePauseEvent");
 
 			try{
-				AndroidJavaObject currentEvent = new AndroidJavaObject("com.am.events.Event"); 
-				currentEvent.CallStatic("pauseSceneEvent");
+				using(AndroidJavaClass currentEvent = new AndroidJavaClass("com.am.events.Event"))
+					currentEvent.CallStatic("pauseSceneEvent");
 			}catch(Exception e){
 				Debug.LogException(e);
 			}
@@ -55,8 +55,8 @@ namespace CustomCode
 			Debug.Log ("HandleResumeEvent");
 
 			try{
-				AndroidJavaObject currentEvent = new AndroidJavaObject("com.am.events.Event"); 
-				currentEvent.CallStatic("resumeSceneEvent");
+				using(AndroidJavaClass currentEvent = new AndroidJavaClass("com.am.events.Event"))
+					currentEvent.CallStatic("resumeSceneEvent");
 			}catch(Exception e){
 				Debug.LogException(e);
 			}
@@ -67,8 +67,8 @@ namespace CustomCode
 			Debug.Log ("HandleApplicationInactiveEvent");
 			
 			try{
-				AndroidJavaObject currentEvent = new AndroidJavaObject("com.am.events.Event"); 
-				currentEvent.CallStatic("applicationInactiveEvent");
+				using(AndroidJavaClass currentEvent = new AndroidJavaClass("com.am.events.Event"))
+					currentEvent.CallStatic("applicationInactiveEvent");
 			}catch(Exception e){
 				Debug.LogException(e);
 			}
@@ -78,8 +78,8 @@ namespace CustomCode
 			Debug.Log ("showInterstitial");
 			
 			try{
-				AndroidJavaObject currentEvent = new AndroidJavaObject("com.am.events.Event"); 
-				currentEvent.CallStatic("showInterstitial");
+				using(AndroidJavaClass currentEvent = new AndroidJavaClass("com.am.events.Event"))
+					currentEvent.CallStatic("showInterstitial");
 			}catch(Exception e){
 				Debug.LogException(e);
 			}

@@ -18,7 +18,8 @@ namespace UnityEngine
             get
             {
                 string lang = Environment.GetEnvironmentVariable("LANG") ?? "";
-                return lang.StartsWith("ru") ? SystemLanguage.Russian : lang.StartsWith("en") ? SystemLanguage.English : SystemLanguage.Unknown;
+                return lang.StartsWith("ru") ? SystemLanguage.Russian : lang.StartsWith("en") ? SystemLanguage.English
+                    : lang.StartsWith("de") ? SystemLanguage.German : SystemLanguage.Unknown;
             }
         }
 
@@ -154,10 +155,16 @@ namespace UnityEngine
     }
 
     /// <summary>Stands in for the Android ad layer: a static call prints its name and shows no ad.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         public void CallStatic(string methodName, params object[] args) { Console.WriteLine(className + "." + methodName + "()"); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
     }
 }
