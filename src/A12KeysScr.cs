@@ -300,12 +300,9 @@ public class A12KeysScr : MonoBehaviour {
 		
 		//sound
 		Obj_anchor=transform.FindChild("12Keys_sounder_anchor").gameObject;
-		// Player 0 is the scene object itself and the others are its clones; all of them get the
-		// loop flag.
+		// Player 0 is the scene object itself and the others are its clones; the clones get the
+		// loop flag as they are made, player 0 after them.
 		Obj_sounder[0]=Obj_anchor.transform.FindChild("12Keys_sounder_element").gameObject;
-		if(isLoops){
-			Obj_sounder[0].audio.loop=true;
-		}
 		for(int a=1;a<Obj_sounder.Length;a++){
 			Vector3 Vector33=new Vector3(0,0,0);
 			GameObject Obj_temp= (GameObject)Instantiate(Obj_sounder[0],Vector33,Quaternion.identity) as GameObject;
@@ -315,6 +312,9 @@ public class A12KeysScr : MonoBehaviour {
 			if(isLoops){
 				Obj_temp.audio.loop=true;
 			}
+		}
+		if(isLoops){
+			Obj_sounder[0].audio.loop=true;
 		}
 		
 		

@@ -155,16 +155,11 @@ namespace UnityEngine
     }
 
     /// <summary>Stands in for the Android ad layer: a static call prints its name and shows no ad.</summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaClass : IDisposable
     {
         readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaClass(string className) { this.className = className; }
         public void CallStatic(string methodName, params object[] args) { Console.WriteLine(className + "." + methodName + "()"); }
         public void Dispose() { }
-    }
-
-    public class AndroidJavaClass : AndroidJavaObject
-    {
-        public AndroidJavaClass(string className) : base(className) { }
     }
 }
