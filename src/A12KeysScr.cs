@@ -161,9 +161,8 @@ public class A12KeysScr : MonoBehaviour {
 		//белые клавиши первый проход
 		for(int num=0;num<7;num++){
 		
-			Vector3 Vector33=new Vector3(0,0,0);
-			GameObject Obj_temp= (GameObject)Instantiate(Obj_key,Vector33,Quaternion.identity) as GameObject;
-			Obj_keys[num]=Obj_temp.gameObject;
+			GameObject Obj_temp= (GameObject)Instantiate(Obj_key,Vector3.zero,Quaternion.identity);
+			Obj_keys[num]=Obj_temp;
 			Obj_temp.transform.parent=Obj_anchor.transform;
 			Obj_temp.transform.localScale=new Vector3(1,1,1);
 			Obj_temp.GetComponent<UITexture>().SetAnchor(Obj_anchor.transform);
@@ -220,8 +219,7 @@ public class A12KeysScr : MonoBehaviour {
 			// No black key sits right of white keys 2 and 6, which leaves the 2+3 black-key
 			// pattern.
 			if(num!=2 && num!=6){
-			Vector3 Vector33=new Vector3(0,0,0);
-			GameObject Obj_temp= (GameObject)Instantiate(Obj_key,Vector33,Quaternion.identity) as GameObject;
+			GameObject Obj_temp= (GameObject)Instantiate(Obj_key,Vector3.zero,Quaternion.identity);
 			Obj_temp.transform.parent=Obj_anchor.transform;
 			Obj_temp.transform.localScale=new Vector3(1,1,1);
 			Obj_temp.GetComponent<UITexture>().SetAnchor(Obj_anchor.transform);
@@ -260,15 +258,15 @@ public class A12KeysScr : MonoBehaviour {
 					Obj_temp.GetComponent<A12KeysKeyScr>().SetClip(Keys_sounds[10]);
 				}
 			if(num==0){
-				Obj_keys[7]=Obj_temp .gameObject;
+				Obj_keys[7]=Obj_temp;
 			}else if(num==1){
-				Obj_keys[8]=Obj_temp .gameObject;
+				Obj_keys[8]=Obj_temp;
 			}else if(num==3){
-				Obj_keys[9]=Obj_temp .gameObject;
+				Obj_keys[9]=Obj_temp;
 			}else if(num==4){
-				Obj_keys[10]=Obj_temp .gameObject;
+				Obj_keys[10]=Obj_temp;
 			}else if(num==5){
-				Obj_keys[11]=Obj_temp .gameObject;
+				Obj_keys[11]=Obj_temp;
 			}
 			}
 		}
@@ -304,9 +302,8 @@ public class A12KeysScr : MonoBehaviour {
 		// loop flag as they are made, player 0 after them.
 		Obj_sounder[0]=Obj_anchor.transform.FindChild("12Keys_sounder_element").gameObject;
 		for(int a=1;a<Obj_sounder.Length;a++){
-			Vector3 Vector33=new Vector3(0,0,0);
-			GameObject Obj_temp= (GameObject)Instantiate(Obj_sounder[0],Vector33,Quaternion.identity) as GameObject;
-			Obj_sounder[a]=Obj_temp.gameObject;
+			GameObject Obj_temp= (GameObject)Instantiate(Obj_sounder[0],Vector3.zero,Quaternion.identity);
+			Obj_sounder[a]=Obj_temp;
 			Obj_temp.transform.parent=Obj_anchor.transform;
 			Obj_temp.transform.localScale=new Vector3(1,1,1);
 			if(isLoops){

@@ -26,8 +26,8 @@ public class BallCaptureScr : MonoBehaviour
                 {
                     // Uses the time since the previous frame, kept in V_time, so the speed does
                     // not depend on frame rate.
-                    gc.transform.localPosition = new Vector3(gc.transform.localPosition.x, gc.transform.localPosition.y - (float)180f * (Time.time - V_time), gc.transform.localPosition.z);
-                    if (gc.transform.localPosition.y < -(float)250 )
+                    gc.transform.localPosition = new Vector3(gc.transform.localPosition.x, gc.transform.localPosition.y - 180f * (Time.time - V_time), gc.transform.localPosition.z);
+                    if (gc.transform.localPosition.y < -250 )
                     {
                         gc.GetComponent<UIWidget>().alpha = 0.99f;
                         

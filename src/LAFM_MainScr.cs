@@ -130,19 +130,19 @@ public class LAFM_MainScr : MonoBehaviour
                 {
                     if (Ev_side_ProgressBar == E_lafm_side.Left_right)
                     {
-                        Obj_ProgressBar.GetComponent<UIWidget>().rightAnchor.relative = (float)0.2f;
+                        Obj_ProgressBar.GetComponent<UIWidget>().rightAnchor.relative = 0.2f;
                     }
                     if (Ev_side_ProgressBar == E_lafm_side.Right_left)
                     {
-                        Obj_ProgressBar.GetComponent<UIWidget>().leftAnchor.relative = (float)0.8f;
+                        Obj_ProgressBar.GetComponent<UIWidget>().leftAnchor.relative = 0.8f;
                     }
                     if (Ev_side_ProgressBar == E_lafm_side.Down_up)
                     {
-                        Obj_ProgressBar.GetComponent<UIWidget>().topAnchor.relative = (float)0.2f;
+                        Obj_ProgressBar.GetComponent<UIWidget>().topAnchor.relative = 0.2f;
                     }
                     if (Ev_side_ProgressBar == E_lafm_side.Up_down)
                     {
-                        Obj_ProgressBar.GetComponent<UIWidget>().bottomAnchor.relative = (float)0.8f;
+                        Obj_ProgressBar.GetComponent<UIWidget>().bottomAnchor.relative = 0.8f;
                     }
                     Obj_ProgressBar.GetComponent<UIWidget>().alpha = 1;
                 }
@@ -255,19 +255,19 @@ public class LAFM_MainScr : MonoBehaviour
                     {
                         // Maps elapsed time onto 0.2..1.0; for example, 7.5 s into a 15 s limit
                         // gives 0.2 + 0.8 * 0.5 = 0.6.
-                        Obj_ProgressBar.GetComponent<UIWidget>().rightAnchor.relative = (float)0.2f + (float)0.8f * ((Time.time - V_time) / V_time_max);
+                        Obj_ProgressBar.GetComponent<UIWidget>().rightAnchor.relative = 0.2f + 0.8f * ((Time.time - V_time) / V_time_max);
                     }
                     if (Ev_side_ProgressBar == E_lafm_side.Right_left)
                     {
-                        Obj_ProgressBar.GetComponent<UIWidget>().leftAnchor.relative = (float)1 - ((float)0.2f + (float)0.8f * ((Time.time - V_time) / V_time_max));
+                        Obj_ProgressBar.GetComponent<UIWidget>().leftAnchor.relative = 1 - (0.2f + 0.8f * ((Time.time - V_time) / V_time_max));
                     }
                     if (Ev_side_ProgressBar == E_lafm_side.Down_up)
                     {
-                        Obj_ProgressBar.GetComponent<UIWidget>().topAnchor.relative = (float)0.2f + (float)0.8f * ((Time.time - V_time) / V_time_max);
+                        Obj_ProgressBar.GetComponent<UIWidget>().topAnchor.relative = 0.2f + 0.8f * ((Time.time - V_time) / V_time_max);
                     }
                     if (Ev_side_ProgressBar == E_lafm_side.Up_down)
                     {
-                        Obj_ProgressBar.GetComponent<UIWidget>().bottomAnchor.relative = (float)1 - ((float)0.2f + (float)0.8f * ((Time.time - V_time) / V_time_max));
+                        Obj_ProgressBar.GetComponent<UIWidget>().bottomAnchor.relative = 1 - (0.2f + 0.8f * ((Time.time - V_time) / V_time_max));
                     }
                 }
             }
@@ -292,7 +292,7 @@ public class LAFM_MainScr : MonoBehaviour
                 }
                 // RMS of the window mapped as 20*log10(rms+1) and clamped to 1; an RMS of 0.05
                 // gives about 0.42.
-                float level = Mathf.Log10(Mathf.Sqrt(levelMax / (float)sample_size) + 1) * 20;
+                float level = Mathf.Log10(Mathf.Sqrt(levelMax / sample_size) + 1) * 20;
                 if (level > 1)
                 {
                     level = 1;

@@ -28,7 +28,7 @@ public class MiniGameBallScr : MonoBehaviour
     void Start()
     {
         Vx_sp = 3 * (-1.0f + 2 * Random.value);
-        Vy_sp = 20 + ((float)10 * Random.value);
+        Vy_sp = 20 + (10 * Random.value);
         V_rot = 0.5f + Random.value;
         if(Random.value < 0.5f)
         {

@@ -198,13 +198,11 @@ public class MiniGameScr : MonoBehaviour
 
     void CreateBall()
     {
-        Vector3 v = new Vector3(0, 0, 0);
-
-        GameObject go = (GameObject)Instantiate(Obj_ball, v, Quaternion.identity);
+        GameObject go = (GameObject)Instantiate(Obj_ball, Vector3.zero, Quaternion.identity);
         go.transform.parent = this.gameObject.transform;
         go.transform.localScale = new Vector3(1, 1, 1);
-        go.transform.localPosition = new Vector3(0, -(600), 0);
+        go.transform.localPosition = new Vector3(0, -600, 0);
         // Multiplying by 0.99 keeps the index below Tex_ball.Length even when Random.value is 1.
-        go.GetComponent<UITexture>().mainTexture = Tex_ball[(int)((float)Tex_ball.Length * 0.99f * Random.value)];
+        go.GetComponent<UITexture>().mainTexture = Tex_ball[(int)(Tex_ball.Length * 0.99f * Random.value)];
     }
 }

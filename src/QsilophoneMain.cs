@@ -16,14 +16,13 @@ public class QsilophoneMain : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Vector3 v = new Vector3(0, 0, 0);
         for (int i = 0; i < Obj_snd.Length; ++i)
         {
-            GameObject go = (GameObject)Instantiate(Obj_sounder, v, Quaternion.identity);
+            GameObject go = (GameObject)Instantiate(Obj_sounder, Vector3.zero, Quaternion.identity);
             go.transform.parent = this.Obj_sounder.transform.parent;
             go.transform.localScale = new Vector3(1, 1, 1);
             go.transform.localPosition = new Vector3(0, 0, 0);
-            Obj_snd[i] = go.gameObject;
+            Obj_snd[i] = go;
         }
         // The template is destroyed after cloning, so only the pooled copies play.
         Destroy(Obj_sounder);
