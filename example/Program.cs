@@ -29,7 +29,7 @@ public static class Commands
         int frames = 1;
         // A name may hold spaces ("UI Root"): it runs to the end of the line, or to the last word
         // for drag and send.
-        string name = string.Join(" ", w.Skip(1)), but = string.Join(" ", w.Skip(1).Take(w.Length - 2));
+        string name = string.Join(" ", w.Skip(1)), allButLast = string.Join(" ", w.Skip(1).Take(w.Length - 2));
         try
         {
             switch (w[0])
@@ -37,12 +37,12 @@ public static class Commands
                 case "press": case "release": Find(name).SendMessage("OnPress", w[0] == "press", Quiet); break;
                 case "over": Find(name).SendMessage("OnDragOver", null, Quiet); break;
                 case "out": Find(name).SendMessage("OnDragOut", null, Quiet); break;
-                case "drag": Find(but).SendMessage("OnDrag", new Vector2(Number(w[w.Length - 1]), 0), Quiet); break;
+                case "drag": Find(allButLast).SendMessage("OnDrag", new Vector2(Number(w[w.Length - 1]), 0), Quiet); break;
                 // A key is read by Update, and what it starts shows in the next frame's FixedUpdate.
                 case "key": Engine.KeyDown(Key(w[1])); frames = 2; break;
                 case "keyup": Engine.KeyUp(Key(w[1])); frames = 2; break;
                 case "wait": frames = Math.Max(1, (int)Math.Round(Number(w[1]) * 60)); break;
-                case "send": Find(but).SendMessage(w[w.Length - 1]); break;
+                case "send": Find(allButLast).SendMessage(w[w.Length - 1]); break;
                 case "pause":
                     Engine.Broadcast("OnApplicationFocus", false);
                     Engine.Broadcast("OnApplicationPause", true);

@@ -9,19 +9,19 @@ public class A12KeysSounderScr : MonoBehaviour {
 	public bool isStop_sv{
 		get{return isStop;}
 	}
-	private A12KeysScr Obj_keys;
+	private A12KeysScr Keys_scr;
 	
 	void Start () {
 		if(transform.parent!=null && transform.parent.parent!=null){
-			Obj_keys=transform.parent.parent.GetComponent<A12KeysScr>();
+			Keys_scr=transform.parent.parent.GetComponent<A12KeysScr>();
 		}
 	}
 	
 	void Update () {
-		if(Obj_keys!=null){
-			audio.volume=Obj_keys.V_volume;
-			audio.pitch=Obj_keys.V_pitch;
-			audio.pan=Obj_keys.V_pan;
+		if(Keys_scr!=null){
+			audio.volume=Keys_scr.V_volume;
+			audio.pitch=Keys_scr.V_pitch;
+			audio.pan=Keys_scr.V_pan;
 		}
 	}
 	

@@ -379,11 +379,11 @@ public class LAFM_MainScr : MonoBehaviour
     {
         int start = -1;
         int end = -1;
-        float[] waveData2 = new float[_clip.samples * _clip.channels];
-        _clip.GetData(waveData2, 0);
-        for (int i = 0; i < waveData2.Length; ++i)
+        float[] recordedData = new float[_clip.samples * _clip.channels];
+        _clip.GetData(recordedData, 0);
+        for (int i = 0; i < recordedData.Length; ++i)
         {
-            if (waveData2[i] != 0)
+            if (recordedData[i] != 0)
             {
                 if (start == -1)
                 {
@@ -396,16 +396,16 @@ public class LAFM_MainScr : MonoBehaviour
                 {
                     if (i > 100)
                     {
-                        float xxx = 0;
-                        for (int n = 0; i + n < waveData2.Length; ++n)
+                        float nextNonZero = 0;
+                        for (int n = 0; i + n < recordedData.Length; ++n)
                         {
-                            if (waveData2[i + n] != 0)
+                            if (recordedData[i + n] != 0)
                             {
-                                xxx = waveData2[i + n];
+                                nextNonZero = recordedData[i + n];
                                 break;
                             }
                         }
-                        if (xxx == 0)
+                        if (nextNonZero == 0)
                         {
                             end = i;
                             break;
@@ -418,13 +418,13 @@ public class LAFM_MainScr : MonoBehaviour
         {
             if(end == -1)
             {
-                end = waveData2.Length;
+                end = recordedData.Length;
             }
             float[] waveData = new float[end - start];
 
             for (int i = 0; i < waveData.Length; ++i)
             {
-                waveData[i] = waveData2[start + i];
+                waveData[i] = recordedData[start + i];
                 // Zeroes the first 2500 samples, ramps gain linearly over the next 15000, and
                 // fades the last 5000 to zero; at i = 10000 the gain is 7500/15000 = 0.5.
                 if (i < 2500)

@@ -5,8 +5,8 @@ public class LoopButtonScript : MonoBehaviour {
 	/// <summary>
 	/// Button alpha, stepped by 0.05 per frame, so a full fade takes about 20 frames.
 	/// </summary>
-	float V_a;
-	bool isA;
+	float V_alpha;
+	bool isShown;
 	
 	public Texture Tex_on;
 	Texture Tex_off;
@@ -28,19 +28,19 @@ public class LoopButtonScript : MonoBehaviour {
 	void Update () {
 		
 		if(GameObject.Find("UI Root").GetComponent<LAFM_MainScr>().isRecording_sv){
-				isA=false;
-			if(V_a>0){
-				V_a -= 0.05f;	
+				isShown=false;
+			if(V_alpha>0){
+				V_alpha -= 0.05f;	
 			}
-			GetComponent<UIWidget>().alpha = V_a;
+			GetComponent<UIWidget>().alpha = V_alpha;
 		}else{
 			// The button appears only once a clip exists and the record button has faded out.
-			if(GameObject.Find("Cat_head").audio.clip != null && GameObject.Find("RecordButton").GetComponent<UIWidget>().alpha < 0.1f)isA=true;
-			if(isA && V_a<1)
+			if(GameObject.Find("Cat_head").audio.clip != null && GameObject.Find("RecordButton").GetComponent<UIWidget>().alpha < 0.1f)isShown=true;
+			if(isShown && V_alpha<1)
 			{
-				V_a += 0.05f;	
+				V_alpha += 0.05f;	
 			}
-			GetComponent<UIWidget>().alpha = V_a;
+			GetComponent<UIWidget>().alpha = V_alpha;
 		}
 
 		if(GameObject.Find("Cat_head").audio.loop){
@@ -58,7 +58,7 @@ public class LoopButtonScript : MonoBehaviour {
 	void OnPress (bool pressed) {
 		
 		// Presses count only when the button is almost fully shown.
-		if(pressed && isA && GetComponent<UIWidget>().alpha >= 0.95f){
+		if(pressed && isShown && GetComponent<UIWidget>().alpha >= 0.95f){
 			if(!GameObject.Find("Cat_head").audio.loop)
 				GameObject.Find("Cat_head").audio.loop = true;
 			else

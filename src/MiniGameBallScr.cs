@@ -60,17 +60,17 @@ public class MiniGameBallScr : MonoBehaviour
         {
             // After a tap the scale grows by 0.025 per frame while alpha is 2 minus scale, so from
             // scale 1 it takes about 40 frames to vanish.
-            float f = this.transform.localScale.x;
-            f += 0.025f;
-            float f2 = 2 - f;
-            if (f2 < 0)
+            float scale = this.transform.localScale.x;
+            scale += 0.025f;
+            float alpha = 2 - scale;
+            if (alpha < 0)
             {
                 Destroy(this.gameObject);
             }
             else
             {
-                this.transform.localScale = new Vector3(f, f, 1);
-                this.GetComponent<UIWidget>().alpha = f2;
+                this.transform.localScale = new Vector3(scale, scale, 1);
+                this.GetComponent<UIWidget>().alpha = alpha;
             }
         }
     }
